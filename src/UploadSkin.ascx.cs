@@ -81,7 +81,7 @@ namespace CalneDor.AnythingSlider
             while ((theEntry = s.GetNextEntry()) != null)
             {
                 string directoryName = strToPath + theEntry.Name;
-                directoryName = directoryName.Replace("/", "\\");
+                directoryName = directoryName.Replace('/', Path.DirectorySeparatorChar);
                 if (!IsInsideFolder(strToPath, directoryName))
                 {
                     continue;

@@ -38,7 +38,7 @@ namespace CalneDor.AnythingSlider.Tests
         }
 
         /// <summary>Posts the form of page back as a browser does when the control named target is clicked.</summary>
-        public static string Postback(string query, string page, string target, Dictionary<string, string> changes = null, HttpContent file = null)
+        public static string Postback(string query, string page, string target, Dictionary<string, string> changes = null, Action<MultipartFormDataContent> addFile = null)
         {
             Dictionary<string, string> fields = FormFields(page);
             fields["__EVENTTARGET"] = target;
@@ -53,8 +53,8 @@ namespace CalneDor.AnythingSlider.Tests
             var form = new MultipartFormDataContent();
             foreach (var field in fields)
                 form.Add(new StringContent(field.Value), field.Key);
-            if (file != null)
-                form.Add(file);
+            if (addFile != null)
+                addFile(form);
             HttpResponseMessage response = client.PostAsync(Url + "/Default.aspx?" + query, form).Result;
             return response.Content.ReadAsStringAsync().Result;
         }

@@ -4,6 +4,7 @@
 <head runat="server">
     <title>Site</title>
     <script type="text/javascript" src="Resources/Shared/Scripts/jquery/jquery.min.js"></script>
+    <style type="text/css">.actions a { margin-right: 1em; }</style>
     <asp:PlaceHolder ID="CSS" runat="server" />
 </head>
 <body>
