@@ -191,9 +191,9 @@ namespace CalneDor.AnythingSlider
             for (int i = 0; i < directories.Length; i++)
             {
                 String the_ImagePathKey = directories[i];
-                if (the_ImagePathKey.IndexOf("\\") != -1)
+                if (the_ImagePathKey.IndexOf(Path.DirectorySeparatorChar) != -1)
                 {
-                    the_ImagePathKey = the_ImagePathKey.Substring(the_ImagePathKey.LastIndexOf("\\"));
+                    the_ImagePathKey = the_ImagePathKey.Substring(the_ImagePathKey.LastIndexOf(Path.DirectorySeparatorChar));
                     the_ImagePathKey = the_ImagePathKey.Substring(1);
                     directories[i] = the_ImagePathKey;
                 }
