@@ -7,6 +7,7 @@ namespace CalneDor.AnythingSlider.Tests
     public class SettingsTests
     {
         private const string Query = "tabid=41&ctl=ManageSetting&mid=41";
+        private const string Unsaved = "tabid=42&ctl=ManageSetting&mid=42";
 
         [Fact]
         public void ThemesAreListedByFolderNameWithTheirPreview()
@@ -15,12 +16,12 @@ namespace CalneDor.AnythingSlider.Tests
             Directory.CreateDirectory(green);
             File.WriteAllText(Path.Combine(green, "preview.jpg"), "");
 
-            string page = Site.Get(Query);
+            string page = Site.Get(Unsaved);
             Assert.Contains("<option selected=\"selected\" value=\"default\">default</option>", page);
             Assert.Contains("<option value=\"green\">green</option>", page);
             Assert.DoesNotContain("preview.jpg", page);
 
-            page = Site.Postback(Query, page, "ctr41$drpPredefinedClass", new Dictionary<string, string> { { "ctr41$drpPredefinedClass", "green" } });
+            page = Site.Postback(Unsaved, page, "ctr42$drpPredefinedClass", new Dictionary<string, string> { { "ctr42$drpPredefinedClass", "green" } });
             Assert.Contains("src=\"/DesktopModules/AnythingSlider/Themes/green/preview.jpg\"", page);
         }
 

@@ -51,6 +51,13 @@ namespace CalneDor.AnythingSlider.Tests
             list = Site.Postback("tabid=21&ctl=List&mid=21", list, Site.Target(list, "lbDelete", 0));
             Assert.DoesNotContain(">Gamma</span>", list);
             Assert.Equal(new[] { "Delta", "Alpha" }, Site.Slides(21).Select(s => s.Title));
+
+            edit = Site.Get(EditLink(list, 0));
+            list = Site.Postback(EditLink(list, 0), edit, Site.Target(edit, "lbDelete"));
+            Assert.Equal(new[] { "Alpha" }, Site.Slides(21).Select(s => s.Title));
+
+            Assert.Contains("ctr21_txtTitle", Site.Postback("tabid=21&ctl=List&mid=21", list, Site.Target(list, "lbAddNew")));
+            Assert.Contains("id=\"slider21\"", Site.Postback("tabid=21&ctl=List&mid=21", list, Site.Target(list, "lbReturn")));
         }
 
         [Fact]
