@@ -29,7 +29,7 @@ database() {
     pg_ctlcluster 15 main start 2>/dev/null || true
     su postgres -c "psql -qtAc \"SELECT 1 FROM pg_roles WHERE rolname = 'dnn'\"" | grep -q 1 \
         || su postgres -c "psql -qc \"CREATE ROLE dnn LOGIN PASSWORD 'dnn'\""
-    [ "${1:-}" = new ] && su postgres -c "dropdb --if-exists dnn"
+    [ "${1:-}" = new ] && su postgres -c "dropdb --if-exists --force dnn"
     su postgres -c "psql -qtAc \"SELECT 1 FROM pg_database WHERE datname = 'dnn'\"" | grep -q 1 \
         || su postgres -c "createdb -O dnn dnn"
     # As the host's installer does: the data provider's owner and qualifier go into the script.

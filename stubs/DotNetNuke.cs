@@ -206,10 +206,7 @@ namespace DotNetNuke.Security
 {
     public enum SecurityAccessLevel
     {
-        View,
-        Edit,
-        Admin,
-        Host
+        Edit
     }
 }
 
@@ -234,7 +231,6 @@ namespace DotNetNuke.Entities.Modules.Actions
 
     public class ModuleAction
     {
-        public int ID;
         public string Title;
         public string Url;
     }
@@ -243,7 +239,7 @@ namespace DotNetNuke.Entities.Modules.Actions
     {
         public ModuleAction Add(int ID, string Title, string CmdName, string CmdArg, string Icon, string Url, bool UseActionEvent, SecurityAccessLevel Secure, bool Visible, bool NewWindow)
         {
-            var action = new ModuleAction { ID = ID, Title = Title, Url = Url };
+            var action = new ModuleAction { Title = Title, Url = Url };
             Add(action);
             return action;
         }
