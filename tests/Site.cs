@@ -23,14 +23,8 @@ namespace CalneDor.AnythingSlider.Tests
         public static readonly string LicenceFile = Path.Combine(ModuleDir, "Validation.txt");
         private static readonly HttpClient client = new HttpClient();
 
-        public static string ConnectionString
-        {
-            get
-            {
-                return XDocument.Load(Path.Combine(Dir, "web.config")).Descendants("add")
-                    .First(e => (string)e.Attribute("name") == "SiteSqlServer").Attribute("connectionString").Value;
-            }
-        }
+        public static readonly string ConnectionString = XDocument.Load(Path.Combine(Dir, "web.config")).Descendants("add")
+            .First(e => (string)e.Attribute("name") == "SiteSqlServer").Attribute("connectionString").Value;
 
         public static string Get(string query)
         {
