@@ -38,7 +38,7 @@ namespace CalneDor.AnythingSlider
                         return Settings["Width"].ToString() + "px";
                 }
 
-                return "600";
+                return "600px";
             }
         }
         public string SettingsHeight
@@ -53,7 +53,7 @@ namespace CalneDor.AnythingSlider
                         return Settings["Height"].ToString() + "px";
                 }
 
-                return "400";
+                return "400px";
             }
         }
         public string SettingsTheme

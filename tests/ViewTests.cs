@@ -26,7 +26,7 @@ namespace CalneDor.AnythingSlider.Tests
             Assert.Single(Regex.Matches(page, "JS/jquery.anythingslider.js"));
             Assert.Single(Regex.Matches(page, "JS/jquery.easing.1.2.js"));
             Assert.Contains("href='/DesktopModules/AnythingSlider/Themes/default/Style.css'", page);
-            Assert.Contains("ul#slider11, ul#slider11 li {    width: 600;    height: 400;", page);
+            Assert.Contains("ul#slider11, ul#slider11 li {    width: 600px;    height: 400px;", page);
             Assert.Contains("$('#slider11').anythingSlider({", page);
             Assert.DoesNotContain("JS/jquery.min.js", page);
         }

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="DotNetNuke.Framework.DefaultPage" ValidateRequest="false" %>
 <%-- Stand-in for the host's page: see DefaultPage.cs. --%>
+<!DOCTYPE html>
 <html>
 <head runat="server">
     <title>Site</title>
