@@ -338,15 +338,16 @@ namespace DotNetNuke.Entities.Modules
 
 namespace DotNetNuke.UI.UserControls
 {
-    /// <summary>The rich text editor: here a multi-line text box (controls/TextEditor.ascx).</summary>
+    /// <summary>The rich text editor: here a multi-line text box (controls/TextEditor.ascx). As the
+    /// host's editor, it hands out the HTML encoded and takes it back encoded.</summary>
     public class TextEditor : UserControl
     {
         protected TextBox txtDesktopHTML;
 
         public string Text
         {
-            get { return txtDesktopHTML.Text; }
-            set { txtDesktopHTML.Text = value; }
+            get { return HttpUtility.HtmlEncode(txtDesktopHTML.Text); }
+            set { txtDesktopHTML.Text = HttpUtility.HtmlDecode(value); }
         }
     }
 }

@@ -30,12 +30,12 @@ namespace CalneDor.AnythingSlider.Tests
             Site.ClearSlides(21);
             Site.StartTrial();
             string list = Save("tabid=21&ctl=Edit&mid=21", "Beta", "A text that is longer than thirty characters", "2");
-            list = Save("tabid=21&ctl=Edit&mid=21", "Alpha", "<b>bold</b>", "1");
+            list = Save("tabid=21&ctl=Edit&mid=21", "Alpha", "<b>bold</b> and then some more words", "1");
 
             Assert.Contains(">Beta</span>", list);
             Assert.Contains(">A text that is longer than thi...</span>", list);
-            Assert.Contains("<b>bold</b></span>", list);
-            Assert.Contains("<ul id=\"slider21\">\n<li><b>bold</b></li>\n<li>A text that is longer than thirty characters</li>\n</ul>", Site.Get("tabid=21"));
+            Assert.Contains(">&lt;b&gt;bold&lt;/b&gt; and th...</span>", list);
+            Assert.Contains("<ul id=\"slider21\">\n<li><b>bold</b> and then some more words</li>\n<li>A text that is longer than thirty characters</li>\n</ul>", Site.Get("tabid=21"));
 
             // Beta is listed second; its edit link opens it, and saving changes it.
             string edit = Site.Get(EditLink(list, 1));
