@@ -54,12 +54,13 @@ namespace CalneDor.AnythingSlider
         {          
             string FilePath = fuUpload.PostedFile.FileName;
             FileInfo fi = new FileInfo(FilePath);
-            string dir = fi.Name.Substring(0, fi.Name.Length - 4);
+            string dir = Path.GetFileNameWithoutExtension(fi.Name);
             string installinfo = "<strong>StartJob Creating files</strong><br> ";
-            fuUpload.SaveAs(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + fi.Name).ToString());
+            // Saved under the theme's name with .zip, so that no upload lands in the served folder as a page.
+            fuUpload.SaveAs(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip").ToString());
 
             //Unzip file
-            UnZipDir(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + fi.Name).ToString(),
+            UnZipDir(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip").ToString(),
              HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + "/").ToString(), ref installinfo);
 
             installinfo += "<strong>EndJob Files created<br>Installation successful</strong> ";
@@ -78,11 +79,13 @@ namespace CalneDor.AnythingSlider
             //strToPath   -> server path
             ZipInputStream s = new ZipInputStream(File.OpenRead(strFromPath));
             ZipEntry theEntry;
+            using (s)
             while ((theEntry = s.GetNextEntry()) != null)
             {
                 string directoryName = strToPath + theEntry.Name;
                 directoryName = directoryName.Replace('/', Path.DirectorySeparatorChar);
-                if (!IsInsideFolder(strToPath, directoryName))
+                // Only a theme's style sheets, images and fonts are unpacked: the folder is served.
+                if (!IsInsideFolder(strToPath, directoryName) || (theEntry.IsDirectory == false && !IsThemeFile(directoryName)))
                 {
                     continue;
                 }
@@ -105,6 +108,7 @@ namespace CalneDor.AnythingSlider
                         installinfo += "Info  Created " + directoryName + "<br>";
                         int size = 2048;
                         byte[] data = new byte[2048];
+                        using (streamWriter)
                         while (true)
                         {
                             size = s.Read(data, 0, data.Length);
@@ -141,6 +145,13 @@ namespace CalneDor.AnythingSlider
             string fullTarget = Path.GetFullPath(targetPath);
             return fullTarget.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
         }  
+
+        private static readonly string[] ThemeFileTypes = { ".css", ".jpg", ".jpeg", ".gif", ".png", ".bmp", ".ico", ".svg", ".woff", ".woff2", ".ttf", ".eot" };
+
+        private static bool IsThemeFile(string path)
+        {
+            return Array.IndexOf(ThemeFileTypes, Path.GetExtension(path).ToLowerInvariant()) != -1;
+        }
         #endregion
     }
 }

@@ -32,7 +32,7 @@ namespace CalneDor.AnythingSlider.Tests
             if (Directory.Exists(blue))
                 Directory.Delete(blue, true);
             File.Delete(Path.Combine(themes, "evil.css"));
-            byte[] zip = Zip("Style.css", "images/a.png", "../evil.css");
+            byte[] zip = Zip("Style.css", "images/a.png", "../evil.css", "page.aspx");
 
             string page = Site.Get(Query);
             string result = Site.Postback(Query, page, Site.Target(page, "lbUpload"), null,
@@ -43,6 +43,11 @@ namespace CalneDor.AnythingSlider.Tests
             Assert.True(File.Exists(Path.Combine(blue, "images", "a.png")));
             Assert.False(File.Exists(Path.Combine(themes, "evil.css")));
             Assert.Equal(2, Directory.GetFiles(blue, "*", SearchOption.AllDirectories).Length);
+
+            // An archive posted under a page's name is kept as a zip.
+            Site.Postback(Query, page, Site.Target(page, "lbUpload"), null,
+                form => form.Add(new ByteArrayContent(zip), "ctr31$fuUpload", "blue.aspx"));
+            Assert.False(File.Exists(Path.Combine(themes, "blue.aspx")));
         }
 
         [Fact]
