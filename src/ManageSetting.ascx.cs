@@ -124,6 +124,10 @@ namespace CalneDor.AnythingSlider
         }
         protected void lbtnUpdateManageSetting_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+            {
+                return;
+            }
             try
             {                
                 ModuleController mc = new ModuleController();
