@@ -31,7 +31,7 @@ namespace CalneDor.AnythingSlider
 		#region 私用變數
 		AnythingSliderController ascontr = new AnythingSliderController();
 		/// <summary>
-		/// -1 marks a new item. The code below compares against -1 directly.
+		/// Null.NullInteger marks a new item.
 		/// </summary>
 		private int ItemId = Null.NullInteger;
 		#endregion
@@ -49,7 +49,7 @@ namespace CalneDor.AnythingSlider
 				}
 				if (!Page.IsPostBack)
 				{
-					if(ItemId!=-1)
+					if(ItemId!=Null.NullInteger)
 					{
                         // Throws if the item does not belong to this module, since GetItem then
                         // returns null. The exception is caught below.
@@ -92,7 +92,7 @@ namespace CalneDor.AnythingSlider
 
 			// The same page both adds and updates items, chosen by whether an ItemId came in the
 			// query string.
-			if(ItemId!=-1)
+			if(ItemId!=Null.NullInteger)
 			{
 				ascontr.UpdateItem(ascinfo);
 			}
