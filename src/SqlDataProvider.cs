@@ -139,12 +139,12 @@ namespace CalneDor.AnythingSlider
 		public override IDataReader GetItem(int ItemId, int ModuleId) 
 		{
 			// The reader is returned open and the caller must consume and close it.
-			return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetItem"), new object[]{ItemId,ModuleId});
+			return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetItem"), new object[]{ItemId,ModuleId});
 		}
 		
 		public override IDataReader GetItems(int ModuleId) 
 		{
-			return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetItems"), new object[]{ModuleId});
+			return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetItems"), new object[]{ModuleId});
 		}
 		
 		public override void UpdateItem(int ItemId, int ModuleId, string Title, string TextHtml, int Order) 
