@@ -111,7 +111,7 @@ namespace CalneDor.AnythingSlider
         
         protected void drpPredefinedClass_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string path = HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + drpPredefinedClass.SelectedItem.Text + "/preview.jpg").ToString();
+            string path = HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + drpPredefinedClass.SelectedItem.Text + "/preview.jpg");
             if (File.Exists(path))
             { 
                 imgShowPreview.Visible = true;
@@ -191,7 +191,7 @@ namespace CalneDor.AnythingSlider
 
         private void BindSkins()
         {            
-            String[] directories = Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes").ToString());
+            String[] directories = Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes"));
             for (int i = 0; i < directories.Length; i++)
             {
                 String the_ImagePathKey = directories[i];
@@ -272,7 +272,7 @@ namespace CalneDor.AnythingSlider
                 drpShowMultiple.SelectedIndex = drpShowMultiple.Items.IndexOf(drpShowMultiple.Items.FindByValue("1"));
             }
             //Show Preview Image.
-            string path = HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + drpPredefinedClass.SelectedItem.Text + "/preview.jpg").ToString();
+            string path = HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + drpPredefinedClass.SelectedItem.Text + "/preview.jpg");
             if (File.Exists(path))
             { 
                 imgShowPreview.Visible = true;

@@ -57,11 +57,11 @@ namespace CalneDor.AnythingSlider
             string dir = Path.GetFileNameWithoutExtension(fi.Name);
             string installinfo = "<strong>StartJob Creating files</strong><br> ";
             // Saved under the theme's name with .zip, so that no upload lands in the served folder as a page.
-            fuUpload.SaveAs(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip").ToString());
+            fuUpload.SaveAs(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip"));
 
             //Unzip file
-            UnZipDir(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip").ToString(),
-             HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + "/").ToString(), ref installinfo);
+            UnZipDir(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + ".zip"),
+             HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes/" + dir + "/"), ref installinfo);
 
             installinfo += "<strong>EndJob Files created<br>Installation successful</strong> ";
             lblMessage.ForeColor = System.Drawing.Color.Black;
