@@ -236,7 +236,7 @@ namespace CalneDor.AnythingSlider
                 RadioButtonListMode.SelectedValue = "horizontal";
             }
             //expand
-            if ((string)Settings["Expand"] != null)
+            if (Settings["Expand"] != null)
             {
                 cbExpand.Checked = Convert.ToBoolean(Settings["Expand"]);
             }
@@ -245,7 +245,7 @@ namespace CalneDor.AnythingSlider
                 cbExpand.Checked = false;
             }
             //resizecontents
-            if ((string)Settings["ResizeContents"] != null)
+            if (Settings["ResizeContents"] != null)
             {
                 cbResizeContents.Checked = Convert.ToBoolean(Settings["ResizeContents"]);
             }
@@ -254,7 +254,7 @@ namespace CalneDor.AnythingSlider
                 cbResizeContents.Checked = false;
             }
             //Theme          
-            if ((string)Settings["Theme"]!=null)
+            if (Settings["Theme"]!=null)
             {
                 drpPredefinedClass.SelectedIndex = drpPredefinedClass.Items.IndexOf(drpPredefinedClass.Items.FindByValue((string)Settings["Theme"]));
             }
@@ -263,7 +263,7 @@ namespace CalneDor.AnythingSlider
                 drpPredefinedClass.SelectedIndex = drpPredefinedClass.Items.IndexOf(drpPredefinedClass.Items.FindByValue("default"));
             }
 
-            if ((string)Settings["ShowMultiple"] != null)
+            if (Settings["ShowMultiple"] != null)
             {
                 drpShowMultiple.SelectedIndex = drpShowMultiple.Items.IndexOf(drpShowMultiple.Items.FindByValue((string)Settings["ShowMultiple"]));
             }
@@ -283,7 +283,7 @@ namespace CalneDor.AnythingSlider
                 imgShowPreview.Visible = false;
             }
             //BuildNavigation
-            if ((string)Settings["BuildNavigation"] != null)
+            if (Settings["BuildNavigation"] != null)
             {
                 cbBuildNavigation.Checked = Convert.ToBoolean(Settings["BuildNavigation"]);
             }
@@ -292,7 +292,7 @@ namespace CalneDor.AnythingSlider
                 cbBuildNavigation.Checked = true;
             }
             //BuildArrows
-            if ((string)Settings["BuildArrows"] != null)
+            if (Settings["BuildArrows"] != null)
             {
                 cbBuildArrows.Checked = Convert.ToBoolean(Settings["BuildArrows"]);
             }
@@ -301,7 +301,7 @@ namespace CalneDor.AnythingSlider
                 cbBuildArrows.Checked = true;
             }
             //BuildStartStop
-            if ((string)Settings["BuildStartStop"] != null)
+            if (Settings["BuildStartStop"] != null)
             {
                 cbBuildStartStop.Checked = Convert.ToBoolean(Settings["BuildStartStop"]);
             }
@@ -310,7 +310,7 @@ namespace CalneDor.AnythingSlider
                 cbBuildStartStop.Checked = true;
             }
             //PlayRtl
-            if ((string)Settings["PlayRtl"] != null)
+            if (Settings["PlayRtl"] != null)
             {
                 cbPlayRtl.Checked = Convert.ToBoolean(Settings["PlayRtl"]);
             }
@@ -319,7 +319,7 @@ namespace CalneDor.AnythingSlider
                 cbPlayRtl.Checked = false;
             }
             //ToggleArrows (Hides arrows until hovering over AnythingSlider).
-            if ((string)Settings["ToggleArrows"] != null)
+            if (Settings["ToggleArrows"] != null)
             {
                 cbToggleArrows.Checked = Convert.ToBoolean(Settings["ToggleArrows"]);
             }
@@ -328,7 +328,7 @@ namespace CalneDor.AnythingSlider
                 cbToggleArrows.Checked = false;
             }
             //ToggleControls (Hides navigation and start/stop controls until hovering over slider).
-            if ((string)Settings["ToggleControls"]!= null)
+            if (Settings["ToggleControls"] != null)
             {
                 cbToggleControls.Checked = Convert.ToBoolean(Settings["ToggleControls"]);
             }
@@ -337,7 +337,7 @@ namespace CalneDor.AnythingSlider
                 cbToggleControls.Checked = false;
             }
             //animation
-            if ((string)Settings["Animation"] != null)
+            if (Settings["Animation"] != null)
             {
                 drpAnimation.SelectedValue = (string)Settings["Animation"];
             }
@@ -346,7 +346,7 @@ namespace CalneDor.AnythingSlider
                 drpAnimation.SelectedValue = "0";
             }            
             //AutoPlay
-            if ((string)Settings["AutoPlay"] != null)
+            if (Settings["AutoPlay"] != null)
             {
                 cbAutoPlay.Checked = Convert.ToBoolean(Settings["AutoPlay"]);
             }
@@ -355,7 +355,7 @@ namespace CalneDor.AnythingSlider
                 cbAutoPlay.Checked = true;
             }
             //PauseOnHover
-            if ((string)Settings["PauseOnHover"] != null)
+            if (Settings["PauseOnHover"] != null)
             {
                 cbPauseOnHover.Checked = Convert.ToBoolean(Settings["PauseOnHover"]);
             }
@@ -364,7 +364,7 @@ namespace CalneDor.AnythingSlider
                 cbPauseOnHover.Checked = false;
             }
             //Delay
-            if ((string)Settings["Delay"] != null)
+            if (Settings["Delay"] != null)
             {
                 txtDelay.Text = (string)Settings["Delay"];
             }
@@ -373,7 +373,7 @@ namespace CalneDor.AnythingSlider
                 txtDelay.Text = "5000";
             }     
             //BuildStartStop
-            if ((string)Settings["BuildStartStop"] != null)
+            if (Settings["BuildStartStop"] != null)
             {
                 cbBuildStartStop.Checked = Convert.ToBoolean(Settings["BuildStartStop"]);
             }
@@ -382,7 +382,7 @@ namespace CalneDor.AnythingSlider
                 cbBuildStartStop.Checked = true;
             }
             //animationTime
-            if ((string)Settings["AnimationTime"] != null)
+            if (Settings["AnimationTime"] != null)
             {
                 txtAnimationTime.Text = (string)Settings["AnimationTime"];
             }
@@ -391,7 +391,7 @@ namespace CalneDor.AnythingSlider
                 txtAnimationTime.Text = "2000";
             }
             //StartText
-            if ((string)Settings["StartText"] != null)
+            if (Settings["StartText"] != null)
             {
                 txtStartText.Text = (string)Settings["StartText"];
             }
@@ -400,7 +400,7 @@ namespace CalneDor.AnythingSlider
                 txtStartText.Text = Localization.GetString("StartText", this.LocalResourceFile);
             }
             //StopText
-            if ((string)Settings["StopText"] != null)
+            if (Settings["StopText"] != null)
             {
                 txtStopText.Text = (string)Settings["StopText"];
             }
