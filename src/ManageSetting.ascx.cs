@@ -194,12 +194,12 @@ namespace CalneDor.AnythingSlider
             String[] directories = Directory.GetDirectories(HttpContext.Current.Server.MapPath("~/DesktopModules/AnythingSlider/Themes"));
             for (int i = 0; i < directories.Length; i++)
             {
-                String the_ImagePathKey = directories[i];
-                if (the_ImagePathKey.IndexOf(Path.DirectorySeparatorChar) != -1)
+                String themeFolder = directories[i];
+                if (themeFolder.IndexOf(Path.DirectorySeparatorChar) != -1)
                 {
-                    the_ImagePathKey = the_ImagePathKey.Substring(the_ImagePathKey.LastIndexOf(Path.DirectorySeparatorChar));
-                    the_ImagePathKey = the_ImagePathKey.Substring(1);
-                    directories[i] = the_ImagePathKey;
+                    themeFolder = themeFolder.Substring(themeFolder.LastIndexOf(Path.DirectorySeparatorChar));
+                    themeFolder = themeFolder.Substring(1);
+                    directories[i] = themeFolder;
                 }
             }
             drpPredefinedClass.DataSource = directories;
