@@ -420,14 +420,13 @@ namespace CalneDor.AnythingSlider
             hyUpload.NavigateUrl = Globals.NavigateURL(this.TabId, "Upload", "mid=" + ModuleId);
         }
         /// <summary>
-        /// ejQuery
+        /// Shows whether the module loads its own jQuery.
         /// </summary>
         private void EnablejQuery()
         {
             if (Settings["CalneDor_AnythingSlider_EnablejQuery"] != null && Settings["CalneDor_AnythingSlider_EnablejQuery"].ToString() != "")
             {
-                bool CalneDor_AnythingSlider_EnablejQuery = Convert.ToBoolean(Settings["CalneDor_AnythingSlider_EnablejQuery"].ToString());
-                chkEnablejQuery.Checked = CalneDor_AnythingSlider_EnablejQuery;
+                chkEnablejQuery.Checked = Convert.ToBoolean(Settings["CalneDor_AnythingSlider_EnablejQuery"].ToString());
             }
             else
             {
