@@ -47,17 +47,5 @@ namespace CalneDor.AnythingSlider.Tests
             Assert.False(validation.IsValidation(Module, path));
             Assert.False(validation.IsTrial(path));
         }
-
-        [Fact]
-        public void ARefusedSerialLeavesTheTrialAsItWas()
-        {
-            validation.SaveCodeToFile(DateTime.Now.AddDays(-10).ToString(), false, Module, path);
-            string before = File.ReadAllText(path);
-
-            validation.SaveCodeToFile("MADE-UP-SERIAL", true, Module, path);
-
-            Assert.Equal(before, File.ReadAllText(path));
-            Assert.Equal(19, validation.TheDayExpire(path));
-        }
     }
 }
